@@ -105,7 +105,7 @@ public class MudAlertBanner : ComponentBase
         builder.AddAttribute(6, "ChildContent", (RenderFragment)(paper =>
         {
             paper.OpenComponent<MudStack>(7);
-            paper.AddComponentParameter(8, "Direction", "Row");
+            paper.AddComponentParameter(8, "Row", true);
             // The cast to the nullable type matches the parameter's declared type, which component
             // parameter binding requires.
             paper.AddComponentParameter(9, "AlignItems", (AlignItems?)AlignItems.Center);

@@ -158,7 +158,7 @@ public class ProductAnalyticsSummary : ComponentBase
     private void RenderHeader(RenderTreeBuilder builder)
     {
         builder.OpenComponent<MudStack>(0);
-        builder.AddComponentParameter(1, "Direction", "Row");
+        builder.AddComponentParameter(1, "Row", true);
         builder.AddComponentParameter(2, "Justify", Justify.SpaceBetween);
         builder.AddComponentParameter(3, "AlignItems", AlignItems.Center);
         builder.AddAttribute(4, "ChildContent", (RenderFragment)(header =>
