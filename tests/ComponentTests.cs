@@ -4,23 +4,11 @@ using Jalnovik.DevTools.Blazor.CustomElements;
 using Jalnovik.JalnovikBlazor.DevTools;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
-using MudBlazor.Services;
 
 namespace Jalnovik.DevTools.Tests;
 
-public class ComponentTests : BunitContext, IAsyncLifetime
+public class ComponentTests : MudTestContext
 {
-    public ComponentTests()
-    {
-        JSInterop.Mode = JSRuntimeMode.Loose;
-        Services.AddMudServices();
-    }
-
-    public Task InitializeAsync() => Task.CompletedTask;
-
-    // MudBlazor's services are only async-disposable.
-    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
-
     [Fact]
     public void AlertBannerFallsBackToSeverityTitleAndPlaceholderInARow()
     {
