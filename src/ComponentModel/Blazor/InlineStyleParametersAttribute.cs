@@ -3,7 +3,7 @@ namespace Jalnovik.ComponentModel.Blazor;
 /// <summary>
 /// Marks a component whose inline style is generated from its <see cref="IInlineStyleParameters"/>.
 /// </summary>
-[AttributeUsage(AttributeTargets.Class, Inherited = true)]
+[AttributeUsage(AttributeTargets.Class)]
 public sealed class InlineStyleParametersAttribute : Attribute
 {
 }
