@@ -2,6 +2,8 @@ using System.Net;
 using Bunit;
 using Jalnovik.DevTools.Blazor.CustomElements;
 using Jalnovik.JalnovikBlazor.DevTools;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 
@@ -40,6 +42,7 @@ public class ComponentTests : MudTestContext
         Assert.Equal("-0.6% change", churn.TextContent);
         Assert.Contains("mud-success-text", churn.ClassName);
         Assert.DoesNotContain("Top performing channels", cut.Markup);
+        Assert.Contains("flex-row", cut.Find(".product-analytics-summary h6").ParentElement!.ClassName);
     }
 
     [Fact]
@@ -88,6 +91,16 @@ public class ComponentTests : MudTestContext
     }
 
     [Fact]
+    public void BeaconCallsBackAParentOnTheRenderersDispatcher()
+    {
+        Services.AddSingleton(new HttpClient(new StubHandler(_ => new HttpResponseMessage(HttpStatusCode.Accepted)) { AnswerLater = true }));
+
+        var host = Render<BeaconHost>();
+
+        host.WaitForAssertion(() => Assert.Equal(HttpStatusCode.Accepted, Assert.Single(host.Instance.Results).StatusCode));
+    }
+
+    [Fact]
     public void BrokenComponentThrowsOnClick()
     {
         var cut = Render<BrokenComponent>();
@@ -114,12 +127,35 @@ public class ComponentTests : MudTestContext
         public Func<HttpRequestMessage, HttpResponseMessage> Respond { get; set; } = respond;
         public HttpRequestMessage? Request { get; private set; }
         public string? Body { get; private set; }
+        public bool AnswerLater { get; init; }
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
             Request = request;
             Body = await request.Content!.ReadAsStringAsync(cancellationToken);
+            if (AnswerLater)
+            {
+                // Answers on a thread pool thread, as a real network does.
+                await Task.Delay(10).ConfigureAwait(false);
+            }
             return Respond(request);
+        }
+    }
+
+    /// <summary>
+    /// A parent component that handles the beacon's callback, and so re-renders after it.
+    /// </summary>
+    private sealed class BeaconHost : ComponentBase
+    {
+        public List<AnalyticsDispatchResult> Results { get; } = [];
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<ProductAnalyticsBeacon>(0);
+            builder.AddComponentParameter(1, "Endpoint", "http://localhost/events");
+            builder.AddComponentParameter(2, "Event", new ProductEventPayload("signup", "u1", DateTimeOffset.UnixEpoch, "{}"));
+            builder.AddComponentParameter(3, "OnDispatchCompleted", EventCallback.Factory.Create<AnalyticsDispatchResult>(this, Results.Add));
+            builder.CloseComponent();
         }
     }
 }

@@ -91,9 +91,10 @@ public class ProductAnalyticsBeacon : ComponentBase
         try
         {
             // Any status code comes back here; only transport failures surface as
-            // HttpRequestException.
-            using var response = await HttpClient.SendAsync(request, cancellationToken).ConfigureAwait(false);
-            var body = await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false);
+            // HttpRequestException. Both awaits resume on the renderer's dispatcher, where the
+            // callback below must run.
+            using var response = await HttpClient.SendAsync(request, cancellationToken);
+            var body = await response.Content.ReadAsStringAsync(cancellationToken);
             // The body is kept for failed and successful responses alike, so callers can inspect
             // server messages.
             var result = new AnalyticsDispatchResult(response.IsSuccessStatusCode, response.StatusCode, body);
