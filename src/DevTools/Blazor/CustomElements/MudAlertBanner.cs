@@ -106,9 +106,7 @@ public class MudAlertBanner : ComponentBase
         {
             paper.OpenComponent<MudStack>(7);
             paper.AddComponentParameter(8, "Row", true);
-            // The cast to the nullable type matches the parameter's declared type, which component
-            // parameter binding requires.
-            paper.AddComponentParameter(9, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(9, "AlignItems", AlignItems.Center);
             paper.AddComponentParameter(10, "Spacing", 1);
             paper.AddAttribute(11, "ChildContent", (RenderFragment)(row =>
             {
