@@ -3,7 +3,6 @@ using Jalnovik.Blazor.CustomElements;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
-using Jalnovik.DevTools.Blazor.CustomElements;
 
 namespace Jalnovik.DevTools.Blazor.CustomElements;
 
@@ -22,13 +21,13 @@ public class ProductAnalyticsSummary : ComponentBase
     /// <summary>
     /// Blank or whitespace titles fall back to the default heading.
     /// </summary>
-    private string DisplayTitle => string.IsNullOrWhiteSpace(Title) ? "Product analytics" : Title!;
+    private string DisplayTitle => string.IsNullOrWhiteSpace(Title) ? "Product analytics" : Title;
 
     /// <summary>
     /// Blank insight text falls back to a default chip label, even though the parameter has its own
     /// default.
     /// </summary>
-    private string InsightChip => string.IsNullOrWhiteSpace(Insight) ? "Steady growth" : Insight!;
+    private string InsightChip => string.IsNullOrWhiteSpace(Insight) ? "Steady growth" : Insight;
 
     /// <summary>
     /// Gets or sets monthly active users across the current reporting window.
