@@ -61,7 +61,7 @@ namespace Jalnovik.DevTools
         public LevelThree DeepNested { get; set; } = new();
     }
 
-    // 3. The Innermost Group (Level 3)
+    // The innermost group (Level 3)
     public class LevelThree
     {
         [RenderMudTextField(Label = "Level 3 Input")]
