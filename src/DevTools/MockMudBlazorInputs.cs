@@ -128,14 +128,14 @@ namespace Jalnovik.DevTools
         /// Shared by both the radio group and the select below, so their initial values must stay
         /// among these three strings.
         /// </summary>
-        private static readonly string[] SourceArray = ["Option A", "Option B", "Option C"];
+        private static readonly string[] DynamicOptions = ["Option A", "Option B", "Option C"];
 
         /// <summary>
         /// Referenced by name through OptionsFunc, so renaming it requires no change at the call
         /// sites but the method must stay static and keep this signature.
         /// </summary>
         private static Task<IEnumerable<string>> GetDynamicOptionsAsync()
-            => Task.FromResult(SourceArray.AsEnumerable());
+            => Task.FromResult(DynamicOptions.AsEnumerable());
 
         [Display(Name = "MudRadioGroup")]
         [RenderMudRadioGroup(OptionsFunc = nameof(GetDynamicOptionsAsync))]
