@@ -18,7 +18,7 @@ namespace Jalnovik.DevTools.Blazor.CustomElements;
 public class ProductAnalyticsBeacon : ComponentBase
 {
     /// <summary>
-    /// Holds the last event reference sent automatically, so a re-render with the same instance
+    /// Holds the last event sent automatically, so a re-render with the same or an equal payload
     /// does not post it twice.
     /// </summary>
     private ProductEventPayload? _lastDispatched;
@@ -134,7 +134,7 @@ public class ProductAnalyticsBeacon : ComponentBase
             return;
         }
 
-        // Reference comparison: an equal but newly created payload is still sent.
+        // Records compare by value: an equal payload, even a newly created one, is not sent again.
         if (_lastDispatched == Event)
         {
             return;
