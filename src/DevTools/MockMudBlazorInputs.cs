@@ -21,23 +21,23 @@ namespace Jalnovik.DevTools
         public Guid Id { get; set; }
 
         /// <summary>
-        /// Icon strings are raw SVG path markup passed to the tab panel, not icon names.
+        /// Icons are MudBlazor's constants of raw SVG path markup, passed to the tab panel as they are.
         /// </summary>
         [RenderMudTabPanel(
             Text = "Basic Inputs",
-            Icon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M21 3.01H3c-1.1 0-2 .9-2 2V9h2V4.99h18v14.03H3V15H1v4.01c0 1.1.9 1.98 2 1.98h18c1.1 0 2-.88 2-1.98v-14c0-1.11-.9-2-2-2zM11 16l4-4-4-4v3H1v2h10v3z\"/>"
+            Icon = Icons.Material.Filled.Input
         )]
         public TabBasicInputs BasicInputs { get; set; } = new();
 
         [RenderMudTabPanel(
             Text = "Selection Controls",
-            Icon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3 17v2h6v-2H3zM3 5v2h10V5H3zm10 16v-2h8v-2h-8v-2h-2v6h2zM7 9v2H3v2h4v2h2V9H7zm14 4v-2H11v2h10zm-6-4h2V7h4V5h-4V3h-2v6z\"/>"
+            Icon = Icons.Material.Filled.Tune
         )]
         public TabSelections Selections { get; set; } = new();
 
         [RenderMudTabPanel(
             Text = "Grouped Nesting",
-            Icon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2l-5.5 9h11z\"/><circle cx=\"17.5\" cy=\"17.5\" r=\"4.5\"/><path d=\"M3 13.5h8v8H3z\"/>"
+            Icon = Icons.Material.Filled.Category
         )]
         public TabNesting Nesting { get; set; } = new();
     }
